@@ -78,6 +78,7 @@ namespace Ixtelin.Synapse3.SensitivityAccelarationControl
                 // The fetch is awaited before the model and slider are updated, so they only ever
                 // show this device's value.
                 objAdvancedAccelerationGetter = await objAdvancedAccelerationClient.GetByDeviceHandle(this.objDevice.Handle);
+                accelerationGetter = objAdvancedAccelerationGetter;
                 // Reuses the DataContext handler to push the fetched value onto the model and
                 // slider; the sender and args are not read there.
                 this.AccelarationPanel_DataContextChanged(new object(), new DependencyPropertyChangedEventArgs());
@@ -137,10 +138,13 @@ namespace Ixtelin.Synapse3.SensitivityAccelarationControl
             {
                 RzLogger.WriteLogs("RequestToBackend, " + objDevice.Name + ", AccelerationPanel,   UpdateAcceleration");
                 RzLogger.FunctionExecutionTimeLog("RequestToBackend, " + objDevice.Name + ", AccelerationPanel,   UpdateAcceleration");
-                objAdvancedAccelerationClient.Set(objAdvAcceleration);
-                // This is reached only when Set did not throw. Once it is cleared, later value
-                // changes (keyboard, click on track) are sent immediately again.
+                Contract.Basic.Acceleration.BasicAcceleration request = ApplicationSetting.GetApplicationSettingInstance().IsBasicMode ? this.acceleration : this.objAdvAcceleration;
+                // Cleared before the send, so later value changes (keyboard, click on track) are
+                // sent immediately again even when Set throws.
                 this.dragStarted = false;
+                objAdvancedAccelerationClient.Set(request);
+                // Reached only when Set did not throw: the model then holds what the device has.
+                ((SensitivityAccelarationModel)this.DataContext).Accelaration = Convert.ToInt32(request.Value);
             }
             catch (Exception ex)
             {
@@ -257,6 +261,7 @@ namespace Ixtelin.Synapse3.SensitivityAccelarationControl
                         this.acceleration.Value = Convert.ToUInt32(((Slider)sender).Value);
                         RzLogger.WriteLogs("RequestToBackend, " + objDevice.Name + ", AccelerationPanel, Slider_ValueChanged");
                         RzLogger.FunctionExecutionTimeLog("RequestToBackend, " + objDevice.Name + ", AccelerationPanel, Slider_ValueChanged");
+                        UpdateAcceleration();
                     }
                     else
                     {
