@@ -77,7 +77,15 @@ namespace Ixtelin.Synapse3.SensitivityAccelarationControl
                 RzLogger.WriteLogs("RequestToBackend, " + this.objDevice.Name + ", AccelerationPanel, SetAndLoadDevice");
                 // The fetch is awaited before the model and slider are updated, so they only ever
                 // show this device's value.
-                objAdvancedAccelerationGetter = await objAdvancedAccelerationClient.GetByDeviceHandle(this.objDevice.Handle);
+                Contract.AccelerationLib.Acceleration fetched = await objAdvancedAccelerationClient.GetByDeviceHandle(this.objDevice.Handle);
+                // A load started while this fetch was pending has replaced the device; its own
+                // fetch fills the getters, so this late result is dropped.
+                if (this.objDevice != objDevice)
+                {
+                    return;
+                }
+
+                objAdvancedAccelerationGetter = fetched;
                 accelerationGetter = objAdvancedAccelerationGetter;
                 // Reuses the DataContext handler to push the fetched value onto the model and
                 // slider; the sender and args are not read there.
