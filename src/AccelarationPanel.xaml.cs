@@ -109,7 +109,7 @@ namespace Ixtelin.Synapse3.SensitivityAccelarationControl
             {
                 // Deferred to the dispatcher so the update runs on the UI thread after the current
                 // work. The null checks run at that later time.
-                this.Dispatcher.InvokeAsync((Action)(() =>
+                this.Dispatcher.InvokeAsync(() =>
                 {
                     // Nothing is shown until both a fetched value and a model exist; a DataContext
                     // that arrives before the fetch is filled in by the call from
@@ -122,18 +122,18 @@ namespace Ixtelin.Synapse3.SensitivityAccelarationControl
                         // move rounds relative to it.
                         this.previousValue = this.AccelerationSlider.Value;
                     }
-                }));
+                });
             }
             else
             {
-                this.Dispatcher.InvokeAsync((Action)(() =>
+                this.Dispatcher.InvokeAsync(() =>
                 {
                     if (objAdvancedAccelerationGetter != null && this.DataContext != null)
                     {
                         ((SensitivityAccelarationModel)this.DataContext).Accelaration = Convert.ToInt16(objAdvancedAccelerationGetter.Value);
                         this.AccelerationSlider.Value = Convert.ToInt16(objAdvancedAccelerationGetter.Value);
                     }
-                }));
+                });
             }
         }
 
